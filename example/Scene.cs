@@ -31,9 +31,8 @@ public class Scene {
 		manager = Make ("GameManager", "Untagged").AddComponent<GameManager> ();
 		manager.backgroundSound = manager.audio;
 		manager.sharePath = "https://play.google.com/store/apps/details?id=com.example.game";
-		manager.pressSpawnPos = new Vector3 (10f, 5f);
+		manager.pressSpawnPos = new Vector3 (10f, 4f);
 		manager.healthBonusPos = new Vector3 (3f, -2f);
-		manager.healthBonus = Prefab (Make ("HealthBonus", "HealthBonus"));
 		manager.deathParticlePrefab = Prefab (new GameObject ("DeathParticle"));
 
 		player = Make ("Player", "Player").AddComponent<PlayerController> ();
@@ -41,6 +40,7 @@ public class Scene {
 		player.gameObject.AddComponent<SpriteRenderer> ();
 		player.gameObject.AddComponent<Rigidbody2D> ();
 		player.manager = manager;
+		player.healthbonus = Prefab (Make ("HealthBonus", "HealthBonus"));
 		player.deadSound = Clip ("dead");
 		player.hitSound = Clip ("hit");
 		player.fallingSound = Clip ("falling");
@@ -59,7 +59,7 @@ public class Scene {
 
 		PressController press = Prefab (Make ("Press", "Press")).AddComponent<PressController> ();
 		press.bottomPos = 1f;
-		press.topPos = 5f;
+		press.topPos = 4f;
 		press.pressRemovePos = -10f;
 		press.pressGroundHit = Clip ("pressGroundHit");
 		press.pressParticle = Prefab (new GameObject ("PressParticle"));

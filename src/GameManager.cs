@@ -17,7 +17,6 @@ public class GameManager : MonoBehaviour {
 	public GameObject press;
 	public Vector3 pressSpawnPos;
 	public float pressInterval = 3f;
-	public GameObject healthBonus;
 	public Vector3 healthBonusPos;
 	public GameObject deathParticlePrefab;
 
@@ -99,7 +98,7 @@ public class GameManager : MonoBehaviour {
 
 	public void SpawnHealthBonus ()
 	{
-		_spawnedHealthBonus = Instantiate (healthBonus, healthBonusPos, Quaternion.identity) as GameObject;
+		_spawnedHealthBonus = Instantiate (player.healthbonus, healthBonusPos, Quaternion.identity) as GameObject;
 	}
 
 	public void RemoveHealthBonus ()

@@ -164,7 +164,7 @@ public class GameTests {
 			Run (0.05f);
 			if (first.audio.played.Count > sounds) {
 				slams++;
-				Assert.InRange (x, -2.6f, 2.5f);
+				Assert.InRange (x, -2.5f, 2.7f);
 				Assert.True (first._spawnedPressParticle);
 			}
 		}
