@@ -32,9 +32,9 @@ namespace UnityEngine {
 		public Vector3 size;
 	}
 
+	// Only handed to ReadPixels, which reads a blank screen
 	public struct Rect {
-		public float x, y, width, height;
-		public Rect (float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+		public Rect (float x, float y, float width, float height) { }
 	}
 
 	public static class Random {
