@@ -60,7 +60,7 @@ public class PlayerController : MonoBehaviour
 		while(duration > 0f) 
 		{
 			isImmune = true;
-			duration -= Time.deltaTime;
+			duration -= blinkTime;
 			
 			renderer.enabled = !renderer.enabled;
 			yield return new WaitForSeconds(blinkTime);

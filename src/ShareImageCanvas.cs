@@ -39,6 +39,7 @@ public class ShareImageCanvas : MonoBehaviour {
 		screenTexture.Apply ();
 
 		byte[] dataToSave = screenTexture.EncodeToPNG ();
+		Destroy (screenTexture);
 
 		// The name has one-second resolution, so two shares in the same second overwrite one file.
 		string destination = Path.Combine (Application.persistentDataPath, System.DateTime.Now.ToString ("yyyy-MM-dd-HHmmss") + ".png");

@@ -31,8 +31,8 @@ namespace UnityEngine {
 			return clone;
 		}
 
-		// Deferred to the end of the frame
-		public static void Destroy (Object obj) { Engine.doomed.Add ((GameObject) obj); }
+		// Deferred to the end of the frame for game objects
+		public static void Destroy (Object obj) { if (obj is GameObject) Engine.doomed.Add ((GameObject) obj); else obj.destroyed = true; }
 		public static void DestroyObject (Object obj) { Destroy (obj); }
 	}
 
