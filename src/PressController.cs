@@ -21,8 +21,8 @@ public class PressController : MonoBehaviour {
 	public GameObject pressParticle;
 	public GameObject _spawnedPressParticle;
 
-	public float myValue1 = 1f;
-	public float myValue2 = 1f;
+	public float operateSpeed = 1f;
+	public float moveSpeed = 1f;
 
 	public float soundLevel = 1f;
 
@@ -84,7 +84,7 @@ public class PressController : MonoBehaviour {
 	
 	public void PressMove()
 	{
-		transform.Translate(-Vector3.right * myValue2 * Time.deltaTime);
+		transform.Translate(-Vector3.right * moveSpeed * Time.deltaTime);
 	}
 
 	public void PressDestroy ()
@@ -100,15 +100,15 @@ public class PressController : MonoBehaviour {
 	public void RandomizePressOperateSpeed ()
 	{
 		// The integer Range excludes its maximum, so up is 3 or 4 and down is 4, 5 or 6 times
-		// myValue1. For example, myValue1 = 1.5 gives a down speed of 6, 7.5 or 9.
-		pressUpSpeed = myValue1 * Random.Range(3,5);
-		pressDownSpeed = myValue1 * Random.Range(4,7);
+		// operateSpeed. For example, operateSpeed = 1.5 gives a down speed of 6, 7.5 or 9.
+		pressUpSpeed = operateSpeed * Random.Range(3,5);
+		pressDownSpeed = operateSpeed * Random.Range(4,7);
 	}
 
 	public void AdjustDiffuculty (float difOperateSpeed, float difMoveSpeed)
 	{
-		myValue1 = difOperateSpeed;
-		myValue2 = difMoveSpeed;
+		operateSpeed = difOperateSpeed;
+		moveSpeed = difMoveSpeed;
 	}
 
 

@@ -171,7 +171,7 @@ public class GameTests {
 		Assert.True (slams > 0);
 		Assert.InRange (manager.surviveTime, 12, 14);
 		PressController last = Engine.objects.Last (o => o.tag == "Press").GetComponent<PressController> ();
-		Assert.True (last.myValue1 > first.myValue1 && last.myValue2 > first.myValue2);
+		Assert.True (last.operateSpeed > first.operateSpeed && last.moveSpeed > first.moveSpeed);
 	}
 
 	[Fact]
