@@ -81,7 +81,7 @@ public class GameManager : MonoBehaviour {
 		GameObject spawned = Instantiate (press, pressSpawnPos, Quaternion.identity) as GameObject;
 		PressController pressController = spawned.GetComponent<PressController>();
 		//The longer the player survives, the faster the presses
-		pressController.AdjustDiffuculty (1f + surviveTime * 0.02f, 2f + surviveTime * 0.05f);
+		pressController.AdjustDifficulty (1f + surviveTime * 0.02f, 2f + surviveTime * 0.05f);
 		presses.Add (pressController);
 	}
 

@@ -27,7 +27,7 @@ public class PressController : MonoBehaviour {
 	public float soundLevel = 1f;
 
 	/// <summary>
-	/// Operate speeds are rolled once here. A later AdjustDiffuculty changes horizontal speed at
+	/// Operate speeds are rolled once here. A later AdjustDifficulty changes horizontal speed at
 	/// once, but up and down speed only after RandomizePressOperateSpeed runs again.
 	/// </summary>
 	void Start () {
@@ -105,7 +105,7 @@ public class PressController : MonoBehaviour {
 		pressDownSpeed = operateSpeed * Random.Range(4,7);
 	}
 
-	public void AdjustDiffuculty (float difOperateSpeed, float difMoveSpeed)
+	public void AdjustDifficulty (float difOperateSpeed, float difMoveSpeed)
 	{
 		operateSpeed = difOperateSpeed;
 		moveSpeed = difMoveSpeed;
