@@ -33,7 +33,7 @@ public class SawController : MonoBehaviour {
 
 	void Start () {
 		// The return bound is the arm's x at Start, but it is compared against the saw's own x.
-		startPos = new Vector3 (sawArm.transform.position.x, sawArm.transform.position.y, sawArm.transform.position.z);
+		startPos = sawArm.transform.position;
 		_spawnedSparkle = Instantiate(sparkle,this.transform.position, Quaternion.Euler(340f,90f,0f)) as GameObject;
 	}
 

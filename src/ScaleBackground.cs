@@ -24,12 +24,12 @@ public class ScaleBackground : MonoBehaviour {
 		var worldScreenWidth =  worldScreenHeight / Screen.height * Screen.width * 1.1f ;
 		
 		var scale = transform.localScale;
-		scale.x = (float) worldScreenWidth / width;
+		scale.x = worldScreenWidth / width;
 		transform.localScale = scale * 1.1f;
 
 		var scale2 = transform.localScale;
 		// Replaces the y just scaled, so y is screen height over 90% of the sprite height.
-		scale2.y = (float) worldScreenHeight / height;
+		scale2.y = worldScreenHeight / height;
 		transform.localScale = scale2;
 	}
 

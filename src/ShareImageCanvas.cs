@@ -59,7 +59,7 @@ public class ShareImageCanvas : MonoBehaviour {
 			AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject> ("parse", "file://" + destination);
 			intentObject.Call<AndroidJavaObject> ("putExtra", intentClass.GetStatic<string> ("EXTRA_STREAM"), uriObject);
 			intentObject.Call<AndroidJavaObject> ("setType", "text/plain");
-			intentObject.Call<AndroidJavaObject> ("putExtra", intentClass.GetStatic<string> ("EXTRA_TEXT"), string.Empty + message);
+			intentObject.Call<AndroidJavaObject> ("putExtra", intentClass.GetStatic<string> ("EXTRA_TEXT"), message);
 			intentObject.Call<AndroidJavaObject> ("putExtra", intentClass.GetStatic<string> ("EXTRA_SUBJECT"), subject);
 			// Replaces the earlier text/plain, so the intent type is image/png.
 			intentObject.Call<AndroidJavaObject> ("setType", "image/png");
